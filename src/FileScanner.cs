@@ -51,6 +51,15 @@ namespace Vector.CANalyzer.NetworkBrowser
         }
 
         /// <summary>
+        /// The version string read from the file, such as "3.2.1" or "4-0-3"; null when none was
+        /// read.
+        /// </summary>
+        public string GetASRVersionString()
+        {
+            return mASRVersionString;
+        }
+
+        /// <summary>
         /// Returns an empty list when the file is missing or its type was not recognized. Each bus
         /// kind appears at most once, and the order is not defined.
         /// </summary>
@@ -179,9 +188,8 @@ namespace Vector.CANalyzer.NetworkBrowser
             if (asrMatch.Success)
             {
                 int verStartIndex = asrMatch.Index + patternAUTOSAR.Length;
-                // Strictly greater than, so exactly five characters with nothing after them are
-                // not read.
-                if (text.Length > (verStartIndex + 5))
+                // Five characters that end the line are read too.
+                if (text.Length >= (verStartIndex + 5))
                 {
                     mASRVersionString = text.Substring(verStartIndex, 5);
                 }

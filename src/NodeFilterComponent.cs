@@ -186,9 +186,9 @@ namespace Vector.CANalyzer.NetworkBrowser
             mForm = new NodeFilterForm();
 
             List<string> nodes = mData.GetAllNodes();
-            // An empty ignored string splits into one empty entry, which the comparison in
-            // IgnoredNodesChanged must also see.
-            string[] ignoredNodes = mData.GetIgnoredNodes().Split(';');
+            // Empty entries are dropped, so that no ignored node compares equal to no checked node
+            // in IgnoredNodesChanged.
+            string[] ignoredNodes = mData.GetIgnoredNodes().Split(new char[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries);
             mForm.InitItems(nodes, mNodeFilterClient, mVariantGroups, ignoredNodes);
             DialogResult result = mForm.ShowDialog(mParentWindow);
             if (result != DialogResult.OK)
