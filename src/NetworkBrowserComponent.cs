@@ -51,10 +51,11 @@ namespace Vector.CANalyzer.NetworkBrowser
         /// </summary>
         private bool ShowWindow(System.IntPtr parentWndHandle)
         {
-            mParentWindow = System.Windows.Forms.NativeWindow.FromHandle(parentWndHandle);
+            mParentWindow = ParentWindow.FromHandle(parentWndHandle);
             mForm = new BrowserForm();
             mForm.SetData(mData, mClient);
             DialogResult result = mForm.ShowDialog(mParentWindow);
+            mForm.Dispose();
             if (result != DialogResult.OK)
             {
                 return false;

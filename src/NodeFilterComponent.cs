@@ -182,7 +182,7 @@ namespace Vector.CANalyzer.NetworkBrowser
         /// </summary>
         private bool ShowWindow(System.IntPtr parentWndHandle)
         {
-            mParentWindow = System.Windows.Forms.NativeWindow.FromHandle(parentWndHandle);
+            mParentWindow = ParentWindow.FromHandle(parentWndHandle);
             mForm = new NodeFilterForm();
 
             List<string> nodes = mData.GetAllNodes();
@@ -193,6 +193,7 @@ namespace Vector.CANalyzer.NetworkBrowser
             DialogResult result = mForm.ShowDialog(mParentWindow);
             if (result != DialogResult.OK)
             {
+                mForm.Dispose();
                 return false;
             }
             bool filterSettingChanged = false;
@@ -205,6 +206,7 @@ namespace Vector.CANalyzer.NetworkBrowser
             {
                 filterSettingChanged = true;
             }
+            mForm.Dispose();
             return filterSettingChanged;
         }
 

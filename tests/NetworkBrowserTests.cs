@@ -27,9 +27,11 @@ namespace NetworkBrowser.Tests
             string[] rows = null;
             Color linColor = Color.Empty;
             string preselected = null;
+            BrowserForm shown = null;
 
             bool selected = TestFiles.Drive<BrowserForm>(() => browser.SelectNetwork(System.IntPtr.Zero), form =>
             {
+                shown = form;
                 ListView list = TestFiles.List(form);
                 rows = list.Items.Cast<ListViewItem>().Select(item => item.Text + " " + item.SubItems[1].Text).ToArray();
                 linColor = list.Items[1].ForeColor;
@@ -42,6 +44,7 @@ namespace NetworkBrowser.Tests
             Assert.Equal(Color.Gray, linColor);
             Assert.Equal("Powertrain", preselected);
             Assert.True(selected);
+            Assert.True(shown.IsDisposed);
             Assert.Equal("Chassis", browser.GetSelectedNetwork().Name);
             Assert.Equal(BusType.FlexRay, browser.GetSelectedNetwork().Bus);
         }

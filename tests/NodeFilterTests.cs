@@ -33,9 +33,11 @@ namespace NetworkBrowser.Tests
                 TestFiles.CanTriggering("Unmapped", "Brake", "Engine"), TestFiles.CanTriggering("Unmapped", "Dash", "Engine")));
             NodeFilterComponent filter = new NodeFilterComponent(Client(path, "Powertrain", "Dash;Brake;Gearbox;Engine;Wipers", "Brake"));
             string[] rows = null, shaded = null, checkedRows = null;
+            NodeFilterForm shown = null;
 
             bool changed = TestFiles.Drive<NodeFilterForm>(() => filter.SetNodeFilter(System.IntPtr.Zero), form =>
             {
+                shown = form;
                 ListView list = TestFiles.List(form);
                 rows = list.Items.Cast<ListViewItem>().Select(item => item.Text).ToArray();
                 shaded = Shaded(list);
@@ -48,6 +50,7 @@ namespace NetworkBrowser.Tests
             Assert.Equal(new[] { "Engine", "Gearbox" }, shaded);
             Assert.Equal(new[] { "Brake" }, checkedRows);
             Assert.True(changed);
+            Assert.True(shown.IsDisposed);
             Assert.Equal("Brake;Dash", filter.GetIgnoredNodes());
         }
 
