@@ -62,9 +62,9 @@ namespace NetworkBrowserExample
             return mFilterUnrecognizedNodes;
         }
 
-        public void SetFilterUnrecognizedNodes(bool v)
+        public void SetFilterUnrecognizedNodes(bool filterUnrecognizedNodes)
         {
-            mFilterUnrecognizedNodes = v;
+            mFilterUnrecognizedNodes = filterUnrecognizedNodes;
         }
 
         [STAThread]

@@ -162,7 +162,7 @@ namespace Vector.CANalyzer.NetworkBrowser
             IDBManager dbMgr = COMdbLibModule.CreateDBManager();
             INetworkInfoSet networkInfoSet = dbMgr.GetNetworkInfosOfDatabaseFile(mClient.GetFilePath());
 
-            foreach (INetworkInfo trackedNetworkInfo in networkInfoSet)
+            foreach (INetworkInfo networkInfo in networkInfoSet)
             {
                 bool matchType = false;
                 // Every client bus type is compared, so a network is enabled if any of them maps
@@ -170,13 +170,13 @@ namespace Vector.CANalyzer.NetworkBrowser
                 // networks of that type.
                 foreach (BusType bt in mClient.GetBusTypes())
                 {
-                    if (trackedNetworkInfo.TypeOfNetwork == GetNetworkType(bt))
+                    if (networkInfo.TypeOfNetwork == GetNetworkType(bt))
                     {
                         matchType = true;
                     }
                 }
 
-                NetworkInfoItem item = new NetworkInfoItem(trackedNetworkInfo, matchType);
+                NetworkInfoItem item = new NetworkInfoItem(networkInfo, matchType);
                 mItems.Add(item);
 
                 // The first network whose type the client supports becomes the initial selection;
@@ -206,7 +206,7 @@ namespace Vector.CANalyzer.NetworkBrowser
         /// Raises the change event even when the item is the same or null, so listeners must accept
         /// a null argument.
         /// </summary>
-        internal void SetSelectedIem(NetworkInfoItem item)
+        internal void SetSelectedItem(NetworkInfoItem item)
         {
             mSelectedItem = item;
             if (OnSelectedItemChanged != null)

@@ -58,7 +58,7 @@ namespace Vector.CANalyzer.NetworkBrowser
                 this.mListView.Items.Add(lvItem);
 
                 // Marking the preselected row fires SelectedIndexChanged, which calls
-                // SetSelectedIem with the same item; the handler is already attached by SetData,
+                // SetSelectedItem with the same item; the handler is already attached by SetData,
                 // so this is harmless.
                 if (mModel.SelectedItem == networkInfoItem)
                 {
@@ -84,7 +84,7 @@ namespace Vector.CANalyzer.NetworkBrowser
             if (this.mListView.SelectedItems.Count > 0)
             {
                 ListViewItem lvItem = this.mListView.SelectedItems[0];
-                mModel.SetSelectedIem(lvItem.Tag as NetworkInfoItem);
+                mModel.SetSelectedItem(lvItem.Tag as NetworkInfoItem);
             }
         }
 

@@ -156,14 +156,14 @@ namespace Vector.CANalyzer.NetworkBrowser
         /// </summary>
         private void GetFibexFileTypeAndVersion(FileInfo fi)
         {
-            string patternFIBEX1 = @"(<fibex)|(<fx:fibex)";
+            string patternFIBEX = @"(<fibex)|(<fx:fibex)";
             int lineCounter = 0;
             StreamReader sr = mFileInfo.OpenText();
             string line = sr.ReadLine();
             while (line != null)
             {
                 lineCounter++;
-                if (Regex.IsMatch(line, patternFIBEX1, RegexOptions.IgnoreCase))
+                if (Regex.IsMatch(line, patternFIBEX, RegexOptions.IgnoreCase))
                 {
                     mFileType = XMLFileType.FIBEX;
                     break;

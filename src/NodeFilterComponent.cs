@@ -17,7 +17,7 @@ namespace Vector.CANalyzer.NetworkBrowser
         string GetCurrentNodes();
         void SetIgnoredNodes(string ignoredNodes);
         bool GetFilterUnrecognizedNodes();
-        void SetFilterUnrecognizedNodes(bool v);
+        void SetFilterUnrecognizedNodes(bool filterUnrecognizedNodes);
     }
 
     /// <summary>

@@ -32,13 +32,13 @@ namespace Vector.CANalyzer.NetworkBrowser
          // Nodes with variants are placed first as groups, then the remaining nodes alone in
          // sorted order. The caller's allNodes list is sorted and emptied of grouped names in
          // place.
-         List<string> nodesWihVariants = new List<string>(variants.Keys);
+         List<string> nodesWithVariants = new List<string>(variants.Keys);
 			List<List<string>> variantsOfVariants = new List<List<string>> ();
 
 			allNodes.Sort();
 
 			//Sort the variants, so the nodes, which have a variant are grouped
-			foreach (var name in nodesWihVariants)
+			foreach (var name in nodesWithVariants)
 			{
 				List<string> nodeGroup = new List<string>();
 				// A group is formed only when the base node itself is in allNodes; variants are

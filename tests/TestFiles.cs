@@ -164,9 +164,9 @@ namespace NetworkBrowser.Tests
             return mFilterUnrecognizedNodes;
         }
 
-        public void SetFilterUnrecognizedNodes(bool v)
+        public void SetFilterUnrecognizedNodes(bool filterUnrecognizedNodes)
         {
-            mFilterUnrecognizedNodes = v;
+            mFilterUnrecognizedNodes = filterUnrecognizedNodes;
         }
     }
 }
