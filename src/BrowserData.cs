@@ -196,8 +196,7 @@ namespace Vector.CANalyzer.NetworkBrowser
         {
             if ((mSelectedItem != null) && (mSelectedItem.Enabled))
             {
-                NetworkSelectInfo networkSelectInfo = new NetworkSelectInfo(mSelectedItem);
-                return networkSelectInfo;
+                return new NetworkSelectInfo(mSelectedItem);
             }
             return null;
         }
